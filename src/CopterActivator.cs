@@ -1,0 +1,16 @@
+using UnityEngine;
+
+public class CopterActivator : MonoBehaviour {
+	public GameObject Copter;
+
+	/// <summary>
+	/// One-shot: the trigger turns itself off after waking the copter.
+	/// </summary>
+	void OnTriggerEnter (Collider collider) {
+		if (collider.gameObject.tag == "Player") {
+			CopterController p = Copter.GetComponent<CopterController> ();
+			p.ReadyForAction ();
+			gameObject.SetActive (false);
+		}
+	}
+}
