@@ -1,0 +1,53 @@
+using System;
+using System.IO;
+using System.Reflection;
+using System.Runtime.ExceptionServices;
+using System.Runtime.Loader;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>
+/// Runs a test body as a fresh start of the program: the game, the stand-ins and the host are loaded
+/// anew, so no static state is left from another test. The body must capture nothing.
+/// </summary>
+public class Fresh : AssemblyLoadContext {
+	static readonly string[] own = { "Assembly-CSharp", "Stubs", "Example", "Tests" };
+
+	Fresh() : base(true) { }
+
+	protected override Assembly Load(AssemblyName name) {
+		string path = Path.Combine(AppContext.BaseDirectory, name.Name + ".dll");
+		return Array.IndexOf(own, name.Name) >= 0 ? LoadFromAssemblyPath(path) : null;
+	}
+
+	/// <summary>Runs the body with its own save folder, or the one given, as persistentDataPath.</summary>
+	public static void Run(Action body, string saveFolder = null) {
+		Fresh context = new Fresh();
+		try {
+			Type application = context.LoadFromAssemblyName(new AssemblyName("Stubs")).GetType("UnityEngine.Application");
+			application.GetProperty("persistentDataPath").SetValue(null, saveFolder ?? Directory.CreateTempSubdirectory("minichase").FullName);
+			Type type = context.LoadFromAssemblyPath(typeof(Fresh).Assembly.Location).GetType(body.Method.DeclaringType.FullName);
+			MethodInfo method = type.GetMethod(body.Method.Name, BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic);
+			method.Invoke(method.IsStatic ? null : Activator.CreateInstance(type, true), null);
+		} catch (TargetInvocationException e) {
+			ExceptionDispatchInfo.Throw(e.InnerException);
+		} finally {
+			context.Unload();
+		}
+	}
+
+	/// <summary>The game started at the splash and taken to "minicity".</summary>
+	public static void StartGame() {
+		UnityEngine.Random.InitState(1);
+		Host.Start();
+		Engine.Run(3.2f);
+	}
+
+	/// <summary>Plays the events given, one a line, as the host's script would.</summary>
+	public static void Play(string events) {
+		Host.Play(new StringReader(events));
+		Assert.Empty(Engine.errors);
+	}
+}
