@@ -431,13 +431,13 @@ void UpdateMiniEscape () {
 		auxFly-=Time.deltaTime;
 		if (controller.isGrounded) {
 			
-			if(Input.GetButton("Jump")){
-				moveDirection.y = jumpSpeed;
-			}
 		    transform.eulerAngles = new Vector3(0,ang,0);	
 			// A small constant downward speed keeps the CharacterController touching the ground so
 			// isGrounded holds next frame.
 			moveDirection.y =-0.5398992f;
+			if(Input.GetButton("Jump")){
+				moveDirection.y = jumpSpeed;
+			}
 			if(isJumping){
 				// Landing opens a half-second window in which a jump pad extends the fly combo.
 				auxFly=0.5f;
