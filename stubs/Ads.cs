@@ -57,9 +57,9 @@ namespace ChartboostSDK {
 			if (noFill) didFailToLoadInterstitial?.Invoke(location, CBImpressionError.NoAdFound);
 			else didCacheInterstitial?.Invoke(location);
 		}
-		public static bool hasInterstitial(CBLocation location) { return interstitial; }
+		public static bool hasInterstitial(CBLocation location) { return interstitial && !noFill; }
 		public static void showInterstitial(CBLocation location) {
-			if (!interstitial) return;
+			if (!hasInterstitial(location)) return;
 			interstitial = false;
 			interstitialsShown++;
 			Debug.Log("[chartboost] interstitial shown");
@@ -70,9 +70,9 @@ namespace ChartboostSDK {
 			if (noFill) didFailToLoadRewardedVideo?.Invoke(location, CBImpressionError.NoAdFound);
 			else didCacheRewardedVideo?.Invoke(location);
 		}
-		public static bool hasRewardedVideo(CBLocation location) { return rewardedVideo; }
+		public static bool hasRewardedVideo(CBLocation location) { return rewardedVideo && !noFill; }
 		public static void showRewardedVideo(CBLocation location) {
-			if (!rewardedVideo) return;
+			if (!hasRewardedVideo(location)) return;
 			rewardedVideo = false;
 			Debug.Log("[chartboost] rewarded video shown");
 			didCompleteRewardedVideo?.Invoke(location, 1);

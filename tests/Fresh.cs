@@ -38,11 +38,24 @@ public class Fresh : AssemblyLoadContext {
 		}
 	}
 
-	/// <summary>The game started at the splash and taken to "minicity".</summary>
-	public static void StartGame() {
-		UnityEngine.Random.InitState(1);
+	/// <summary>The game started at the splash, Play clicked on the menu and the intro over.</summary>
+	public static void InPlay(string beforePlay = "") {
 		Host.Start();
-		Engine.Run(3.2f);
+		Play("wait 3.2\n" + beforePlay + "\ncall ButtonsCtrl ClickPlay\nwait 3.1");
+		Assert.Equal("", GameVar.gameStatus);
+	}
+
+	public static T Get<T>(string name) where T : class {
+		return GameObject.Find(name).GetComponent<T>();
+	}
+
+	/// <summary>What the game logs while the events are played.</summary>
+	public static string Output(string events) {
+		System.IO.TextWriter console = Console.Out;
+		StringWriter output = new StringWriter();
+		Console.SetOut(output);
+		try { Play(events); } finally { Console.SetOut(console); }
+		return output.ToString();
 	}
 
 	/// <summary>Plays the events given, one a line, as the host's script would.</summary>
