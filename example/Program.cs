@@ -32,13 +32,18 @@ public static class Host {
 		Play(args.Length > 0 ? File.OpenText(args[0]) : Console.In);
 	}
 
-	public static void Play(TextReader events) {
+	/// <summary>Plays the events; returns how many lines could not be done.</summary>
+	public static int Play(TextReader events) {
+		int failed = 0;
 		string line;
 		for (int number = 1; (line = events.ReadLine()) != null; number++) {
 			string[] w = line.Trim().Split((char[])null, StringSplitOptions.RemoveEmptyEntries);
 			if (w.Length == 0 || w[0].StartsWith("#")) continue;
-			if (!Do(w)) Debug.LogError("line " + number + ": can't do '" + line.Trim() + "'");
+			if (Do(w)) continue;
+			failed++;
+			Debug.LogError("line " + number + ": can't do '" + line.Trim() + "'");
 		}
+		return failed;
 	}
 
 	static GameObject Find(string name) {

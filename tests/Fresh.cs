@@ -49,6 +49,10 @@ public class Fresh : AssemblyLoadContext {
 		return GameObject.Find(name).GetComponent<T>();
 	}
 
+	public static object Field(object script, string name) {
+		return script.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(script);
+	}
+
 	/// <summary>What the game logs while the events are played.</summary>
 	public static string Output(string events) {
 		System.IO.TextWriter console = Console.Out;
@@ -60,7 +64,7 @@ public class Fresh : AssemblyLoadContext {
 
 	/// <summary>Plays the events given, one a line, as the host's script would.</summary>
 	public static void Play(string events) {
-		Host.Play(new StringReader(events));
+		Assert.Equal(0, Host.Play(new StringReader(events)));
 		Assert.Empty(Engine.errors);
 	}
 }

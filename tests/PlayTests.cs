@@ -14,6 +14,18 @@ public class PlayTests {
 		return Mathf.Sqrt((a.x - b.x) * (a.x - b.x) + (a.z - b.z) * (a.z - b.z));
 	}
 
+	// Whether the mover came nearer the target (where it is now) after the events than it was.
+	static bool Nears(string mover, string target, string events) {
+		return Nears(mover, () => Position(target), events);
+	}
+
+	static bool Nears(string mover, System.Func<Vector3> target, string events) {
+		Vector3 before = Position(mover);
+		Fresh.Play(events);
+		Vector3 goal = target();
+		return Distance(Position(mover), goal) < Distance(before, goal) - 1;
+	}
+
 	[Fact]
 	public void Job1_LaunchLoadsMinicityAndKeepsOneCopyOfWhatLivesAcrossLoads() {
 		Fresh.Run(() => {
@@ -126,6 +138,78 @@ public class PlayTests {
 			// A jump pad within half a second of each landing extends the fly combo.
 			Fresh.Play("contact Player JumpPad\nwait 2.1\ncontact Player JumpPad\nwait 2.1\ncontact Player JumpPad\nwait 0.1");
 			Assert.True(Social.progress.ContainsKey(GameVar.listAchievements[6]));
+		});
+	}
+
+	[Fact]
+	public void Job7_CopsWakeChaseAreKnockedBackThenExplodeAndRespawn() {
+		Fresh.Run(() => {
+			Fresh.InPlay();
+			Vector3 start = Position("Cop1");
+			Fresh.Play("wait 1");
+			Assert.Equal(start, Position("Cop1"));
+			Assert.True(Nears("Cop1", "Player", "contact CopActivator1 Player\nwait 1"));
+			Assert.False(GameObject.Find("CopActivator1"));
+			Assert.True(Fresh.Get<AudioSource>("Cop1").isPlaying);
+			CopController cop = Fresh.Get<CopController>("Cop1");
+			Fresh.Play("hit Cop1 Wall");
+			Assert.Equal(0, cop.lives);
+			Assert.False(GameObject.Find("CopThrown(Clone)"));
+			Fresh.Play("hit Cop1 Wall\nwait 0.1");
+			Assert.Equal(-1, cop.lives);
+			Assert.False(cop.characterDrive.activeSelf);
+			Assert.True(GameObject.Find("CopThrown(Clone)"));
+			Fresh.Play("wait 6");
+			Assert.Equal(start, Position("Cop1"));
+			Assert.Equal(1, cop.lives);
+			Assert.True(cop.characterDrive.activeSelf);
+			Assert.True(GameObject.Find("CopActivator1"));
+			Assert.False(Social.progress.ContainsKey(GameVar.listAchievements[7]));
+			Fresh.Play("hit Cop1 Cop2");
+			Assert.True(Social.progress.ContainsKey(GameVar.listAchievements[7]));
+		});
+	}
+
+	[Fact]
+	public void Job8_TrafficFollowsItsFlagsInOrderAndLoopsAndLeavesWhenItFallsOff() {
+		Fresh.Run(() => {
+			Fresh.InPlay();
+			CarHuman car = Fresh.Get<CarHuman>("Car1");
+			// A flag out of order changes nothing.
+			Assert.True(Nears("Car1", "CarFlag0", "contact Car1 CarFlag1\nwait 1"));
+			Assert.Equal(0, Fresh.Field(car, "currentNode"));
+			Fresh.Play("contact Car1 CarFlag0");
+			Assert.Equal(1, Fresh.Field(car, "currentNode"));
+			Assert.True(Nears("Car1", "CarFlag1", "wait 5"));
+			Fresh.Play("contact Car1 CarFlag1");
+			Assert.Equal(0, Fresh.Field(car, "currentNode"));
+			Fresh.Play("ground off\nwait 3");
+			Assert.False(GameObject.Find("Car1"));
+		});
+	}
+
+	[Fact]
+	public void Job9_CoptersComeInOnTimeClimbChaseShootAndFlyHome() {
+		Fresh.Run(() => {
+			Fresh.InPlay();
+			Fresh.Play("wait 6.5");
+			Assert.False(GameObject.Find("Copter2"));
+			Fresh.Play("wait 0.5");
+			Assert.True(GameObject.Find("Copter1"));
+			Fresh.Play("contact CopterActivator1 Player\nwait 3");
+			Assert.Equal(4.7f, Position("Copter1").y, 0.01f);
+			Assert.True(GameObject.Find("Bullet(Clone)"));
+			Assert.True(Nears("Copter1", "Player", "wait 2"));
+			Fresh.Play("wait 3");
+			Assert.True(Nears("Copter1", () => new Vector3(-20, 0, 40), "wait 3"));
+			Assert.Equal("", GameVar.gameStatus);
+			// Out of fuel it shoots no more; a shot that reaches the player is fatal.
+			Assert.False(GameObject.Find("Bullet(Clone)"));
+			Object.Instantiate(Fresh.Get<CopterController>("Copter1").bulletPrefab, Position("Copter1"), Quaternion.identity);
+			Fresh.Play("contact Bullet(Clone) Player");
+			Assert.Equal(GameVar.LOSEGAME, GameVar.gameStatus);
+			Assert.Equal(GameVar.LOSE_CRASH, GameVar.loseReason);
+			Assert.True(GameObject.Find("BulletHit(Clone)"));
 		});
 	}
 }
