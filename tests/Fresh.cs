@@ -26,9 +26,8 @@ public class Fresh : AssemblyLoadContext {
 	public static void Run(Action body, string saveFolder = null) {
 		Fresh context = new Fresh();
 		try {
-			Type application = context.LoadFromAssemblyName(new AssemblyName("Stubs")).GetType("UnityEngine.Application");
-			application.GetProperty("persistentDataPath").SetValue(null, saveFolder ?? Directory.CreateTempSubdirectory("minichase").FullName);
 			Type type = context.LoadFromAssemblyPath(typeof(Fresh).Assembly.Location).GetType(body.Method.DeclaringType.FullName);
+			type.Assembly.GetType("Fresh").GetMethod("Begin").Invoke(null, new object[] { saveFolder ?? Directory.CreateTempSubdirectory("minichase").FullName });
 			MethodInfo method = type.GetMethod(body.Method.Name, BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic);
 			method.Invoke(method.IsStatic ? null : Activator.CreateInstance(type, true), null);
 		} catch (TargetInvocationException e) {
@@ -36,6 +35,11 @@ public class Fresh : AssemblyLoadContext {
 		} finally {
 			context.Unload();
 		}
+	}
+
+	public static void Begin(string saveFolder) {
+		Application.persistentDataPath = saveFolder;
+		UnityEngine.Random.InitState(7);
 	}
 
 	/// <summary>The game started at the splash, Play clicked on the menu and the intro over.</summary>

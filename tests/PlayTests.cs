@@ -212,4 +212,140 @@ public class PlayTests {
 			Assert.True(GameObject.Find("BulletHit(Clone)"));
 		});
 	}
+
+	[Fact]
+	public void Job10_ACrashSlowsTimeThrowsTheDriverTakesAShotThenOffersTheVideo() {
+		Fresh.Run(() => {
+			Fresh.InPlay();
+			Fresh.Play("wait 4.5\nhit Player Cop1\nwait 0.1");
+			Assert.Equal(GameVar.LOSEGAME, GameVar.gameStatus);
+			Assert.Equal(GameVar.LOSE_CRASH, GameVar.loseReason);
+			Assert.Equal(0.5f, Time.timeScale);
+			Assert.True(GameVar.musicLoop.pitch < 1);
+			GameObject driver = GameObject.Find("ProtaThrown(Clone)");
+			Assert.Same(driver.transform, Fresh.Get<CameraFollow>("MainCamera").target);
+			Assert.True(driver.GetComponent<Rigidbody>().pushForce > 0);
+			Assert.False(PlayerController.CurrentPlayer.GetComponent<PlayerController>().characterDrive.activeSelf);
+			Fresh.Play("collide ProtaThrown(Clone) Floor\nwait 1.5");
+			Assert.True(GameVar.imageShot.pictureTaken);
+			Assert.Equal(1.2f, Time.timeScale);
+			Assert.False(GameObject.Find("VideoReward"));
+			Fresh.Play("wait 4");
+			Assert.True(GameObject.Find("VideoReward"));
+			Assert.False(GameObject.Find("Busted"));
+		});
+	}
+
+	[Fact]
+	public void Job11_TheVideoRevivesWithUnityAdsThenChartboostAndWithoutAdsItIsBusted() {
+		Fresh.Run(() => {
+			Fresh.InPlay();
+			string crash = "wait 4.5\nhit Player Wall\nwait 4\n";
+			Fresh.Play(crash);
+			Assert.Contains("Showing UnityAds", Fresh.Output("call ButtonsCtrl WatchVideo\nwait 0.1"));
+			Assert.Equal("", GameVar.gameStatus);
+			Assert.Equal(-12.1f, Position("Player").x, 0.5f);
+			Assert.True(PlayerController.CurrentPlayer.GetComponent<PlayerController>().characterDrive.activeSelf);
+			Assert.False(GameObject.Find("VideoReward"));
+			Fresh.Play("call ButtonsCtrl ClickRetry\nwait 3.2\n" + crash);
+			Assert.Contains("Showing Charboost", Fresh.Output("call ButtonsCtrl WatchVideo\nwait 0.1"));
+			Assert.Equal("", GameVar.gameStatus);
+			// A video that can't be shown after all leads to the Busted screen.
+			Fresh.Play("call ButtonsCtrl ClickRetry\nwait 3.2\n" + crash + "nofill on");
+			Assert.Contains("not showed", Fresh.Output("call ButtonsCtrl WatchVideo\nwait 0.1"));
+			Assert.True(GameObject.Find("Busted"));
+			Assert.NotEqual("", GameVar.gameStatus);
+		});
+	}
+
+	[Fact]
+	public void Job12_BustedShowsTimesKeepsTheRecordReportsAdsRecordsAndShares() {
+		Fresh.Run(() => {
+			Fresh.InPlay();
+			GameVar.replayCont = 100;
+			Fresh.Play("wait 4.5\nhit Player Wall\nwait 4\ncall ButtonsCtrl IgnoreVideo\nwait 0.6");
+			string time = PlayerController.CurrentPlayer.GetComponent<PlayerController>().timerGUI.text;
+			BustedCtrl busted = Fresh.Get<BustedCtrl>("Busted");
+			Assert.Contains(Fresh.Get<Text>("Headline").text, busted.TxtBusted.Concat(busted.TxtDoomed).Concat(busted.TxtFailed).Concat(busted.TxtUnderArrest));
+			Assert.Equal(time, Fresh.Get<Text>("Time").text);
+			Assert.False(GameObject.Find("HUD"));
+			Assert.Equal((GameVar.secs_int * 1000 + GameVar.mili_int * 10), Social.scores["YOUR_LEADERBOARD_ID"]);
+			Assert.True(Social.progress.ContainsKey(GameVar.listAchievements[8]));
+			Assert.Equal(0, ChartboostSDK.Chartboost.interstitialsShown);
+			Fresh.Play("wait 0.2");
+			Assert.Equal(1, ChartboostSDK.Chartboost.interstitialsShown);
+			Fresh.Play("wait 0.3");
+			Assert.False(Everyplay.isRecording);
+			Assert.Equal(time, Fresh.Get<Text>("Record").text);
+			Assert.Equal(GameVar.secs_int, GameVar.r_secs_int);
+			Assert.True(File.Exists(Application.persistentDataPath + "/minichase.dat"));
+			Fresh.Play("call ButtonsCtrl ShareFacebook");
+			Assert.Contains(time, SPShareUtility.sharedText);
+			Assert.Same(GameVar.imageShot, SPShareUtility.sharedImage);
+			Fresh.Play("call ButtonsCtrl ShareTwitter");
+			Assert.Contains(time, SPShareUtility.sharedText);
+			Assert.Contains("sharing the replay", Fresh.Output("call ButtonsCtrl ClickReplay"));
+			Fresh.Play("call ButtonsCtrl ClickRecord");
+			Assert.True(GameVar.recordingEnabled);
+			Assert.Equal("RECORDING ON", busted.RecText.text);
+			Assert.True(GameObject.Find("Alert"));
+			Assert.False(GameObject.Find("BustedContainer"));
+			Fresh.Play("call ButtonsCtrl ClickAlert");
+			Assert.True(GameObject.Find("BustedContainer"));
+		});
+	}
+
+	[Fact]
+	public void Job13_PauseStopsPlayAndContinueResumes() {
+		Fresh.Run(() => {
+			Host.Start();
+			Fresh.Play("wait 3.2\ncall ButtonsCtrl ClickPlay\nwait 0.5\ncall ButtonsCtrl ClickPause\nwait 0.1");
+			Assert.False(GameObject.Find("BtPause"));
+			Assert.False(GameVar.isPaused);
+			Fresh.Play("wait 3");
+			Assert.True(GameObject.Find("BtPause"));
+			Fresh.Play("call ButtonsCtrl ClickPause\nwait 3");
+			Assert.True(GameVar.isPaused);
+			Assert.True(GameObject.Find("Pause"));
+			Assert.False(GameObject.Find("HUD"));
+			Assert.Equal(0.001f, Time.timeScale);
+			Assert.True(Everyplay.isPaused);
+			string time = PlayerController.CurrentPlayer.GetComponent<PlayerController>().timerGUI.text;
+			Fresh.Play("wait 1\ncall ButtonsCtrl ClickRecordPause");
+			Assert.Equal(time, PlayerController.CurrentPlayer.GetComponent<PlayerController>().timerGUI.text);
+			Assert.Equal("RECORDING ON", Fresh.Get<Text>("RecTextPause").text);
+			Fresh.Play("call ButtonsCtrl ClickContinue\nwait 1.5");
+			Assert.False(GameVar.isPaused);
+			Assert.True(GameObject.Find("HUD"));
+			Assert.False(GameObject.Find("Pause"));
+			Assert.Equal(1f, Time.timeScale);
+			Assert.NotEqual(time, Fresh.Get<Text>("Timer").text);
+		});
+	}
+
+	[Fact]
+	public void Job13_PauseCtrlPausesContinuesSharesRetriesAndQuits() {
+		Fresh.Run(() => {
+			Fresh.InPlay();
+			GameObject screen = new GameObject("PauseScreen");
+			PauseCtrl pause = null;
+			Engine.Build(() => pause = new GameObject("PauseCtrl").AddComponent<PauseCtrl>());
+			pause.pauseScreen = screen;
+			Fresh.Play("call PauseCtrl ClickPause");
+			Assert.True(GameVar.isPaused);
+			Assert.True(screen.activeSelf);
+			Fresh.Play("call PauseCtrl ClickFacebook");
+			Assert.Contains(Fresh.Get<Text>("Timer").text, SPShareUtility.sharedText);
+			Fresh.Play("call PauseCtrl ClickContinue");
+			Assert.False(GameVar.isPaused);
+			Assert.False(screen.activeSelf);
+			Assert.Contains("'MenuMain' couldn't be loaded", Fresh.Output("call PauseCtrl ClickQuit\nwait 0.1"));
+			Assert.Equal(1, GameVar.currentLevel);
+			Assert.True(GameVar.isComingFromGame);
+			Fresh.Play("call PauseCtrl ClickRetry\nwait 0.1");
+			Assert.False(GameObject.Find("PauseCtrl"));
+			Assert.True(GameVar.isRetry);
+			Assert.Equal("Intro", GameVar.gameStatus);
+		});
+	}
 }
