@@ -121,7 +121,7 @@ public class InApps : MonoBehaviour {
         {
             if (purchase.productId == "com.prilara.minichase.noads")
             {
-                BtRemoveADS.SetActive(false);
+                instance2.BtRemoveADS.SetActive(false);
                 instance2.PleaseWait.SetActive(false);
                 instance2.PurchaseCompleted.SetActive(true);
 
