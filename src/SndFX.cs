@@ -52,16 +52,16 @@ public class SndFX : MonoBehaviour {
 			BtMusicOn.SetActive (false);
 			BtMusicOff.SetActive (true);
 			// Music is muted through volume, not stopped, so the loop keeps its place.
-			GameVar.musicLoop.volume=0;
 			GameVar.MusicActive=false;
+			GameVar.CheckMusicVol();
 
 		} else {
 			
 			
 			BtMusicOn.SetActive(true);
 			BtMusicOff.SetActive (false);
-			GameVar.musicLoop.volume=1;
 			GameVar.MusicActive = true;
+			GameVar.CheckMusicVol();
 
 		}
 
