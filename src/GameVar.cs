@@ -277,6 +277,7 @@ public class GameVar : MonoBehaviour {
 			Social.ReportProgress (idAchievement, 100.0, (bool result) => {
 				if (result) {
 					Debug.Log ("Success achievement");
+					achievements[Array.IndexOf(listAchievements, idAchievement)] = true;
 				} else {
 					Debug.Log ("Failed to report achievement");
 				}
@@ -338,6 +339,7 @@ public class GameVar : MonoBehaviour {
 		{
 			instance = this;
 			DontDestroyOnLoad( gameObject );
+			musicLoop = GetComponent<AudioSource>();
 
 			Everyplay.SetDisableSingleCoreDevices(true);
 			Everyplay.SetLowMemoryDevice(true);
@@ -421,7 +423,7 @@ public class GameVar : MonoBehaviour {
 		data.MusicActive = MusicActive;
 		data.replayCont = replayCont;
 		data.NO_ADS = NO_ADS;
-		data.firstTimeCleanExec = firstTimeCleanExec;
+		data.firstTimeCleanExec = false; // Runs after this one are not clean
 		data.recordingEnabled = recordingEnabled;
 		
 		//Achievements
