@@ -121,4 +121,82 @@ public class ServiceTests {
 			Assert.False(GameObject.Find("BtRestore"));
 		}, folder);
 	}
+
+	[Fact]
+	public void Job17_TextsTakeThePlayersLanguage() {
+		string lang = Environment.GetEnvironmentVariable("LANG");
+		try {
+			Environment.SetEnvironmentVariable("LANG", "es_ES.UTF-8");
+			Fresh.Run(() => {
+				Fresh.InPlay();
+				Assert.Equal(4, Languages.current);
+				Fresh.Play("wait 1\nhit Player Wall\nwait 5");
+				BustedCtrl busted = Fresh.Get<BustedCtrl>("Busted");
+				Assert.Contains(Fresh.Get<Text>("Headline").text, new[] { busted.TxtBusted[4], busted.TxtDoomed[4], busted.TxtFailed[4], busted.TxtUnderArrest[4] });
+				Fresh.Play("call ButtonsCtrl ShareTwitter");
+				Assert.Contains(new[] { "Escapé", "Mi huida", "Atrapado", "Nuevo" }, start => SPShareUtility.sharedText.StartsWith(start));
+			});
+			Environment.SetEnvironmentVariable("LANG", "zh_CN.UTF-8");
+			Fresh.Run(() => {
+				Host.Start();
+				Fresh.Play("wait 3.2");
+				Text title = Fresh.Get<Text>("Title");
+				Assert.Equal(Fresh.Get<LangTXT>("Title").txtList[12], title.text);
+				Assert.Equal("simhei", title.font.name);
+				Assert.Equal(12, title.fontSize);
+				Assert.Equal("logo 12", Fresh.Get<Image>("Logo").sprite.name);
+			});
+			Environment.SetEnvironmentVariable("LANG", "ja_JP.UTF-8");
+			Fresh.Run(() => {
+				Host.Start();
+				Fresh.Play("wait 3.2");
+				Assert.Equal(0, Languages.current);
+				Assert.Equal("MINI CHASE", Fresh.Get<Text>("Title").text);
+			});
+		} finally {
+			Environment.SetEnvironmentVariable("LANG", lang);
+		}
+	}
+
+	[Fact]
+	public void Job18_SmallPartsDoWhatTheySay() {
+		Fresh.Run(() => {
+			Fresh.InPlay();
+			Fresh.Play("wait 0.5");
+			Vector3 car = PlayerController.CurrentPlayer.transform.position;
+			Transform shadow = GameObject.Find("Shadow").transform;
+			Assert.Equal(car.z, shadow.position.z, 0.01f);
+			Assert.Equal(0.02f, shadow.position.y, 0.001f);
+			Transform lives = GameObject.Find("Lives").transform;
+			Assert.Equal(2.3f, lives.position.y, 0.01f);
+			Assert.Equal(car.z, lives.position.z, 1f);
+			Assert.Equal("Score: 0", Fresh.Get<Text>("Score").text);
+			Scoring.score = 12;
+			Assert.Equal("30.00 FPS", Fresh.Get<Text>("FPS").text);
+			float coin = GameObject.Find("Coin").transform.eulerAngles.y;
+			float oil = GameObject.Find("Oil").transform.eulerAngles.z;
+			float diamond = GameObject.Find("Diamond").transform.eulerAngles.z;
+			Fresh.Play("wait 1\njump\nwait 0.4");
+			Assert.Equal("Score: 12", Fresh.Get<Text>("Score").text);
+			Assert.Equal(50 * 43 / 30f, Mathf.Repeat(GameObject.Find("Coin").transform.eulerAngles.y - coin, 360), 1f);
+			Assert.Equal(-70 * 43 / 30f, Mathf.Repeat(GameObject.Find("Oil").transform.eulerAngles.z - oil + 180, 360) - 180, 1f);
+			Assert.Equal(50 * 43 / 30f, Mathf.Repeat(GameObject.Find("Diamond").transform.eulerAngles.z - diamond, 360), 1f);
+			Assert.True(GameObject.Find("ShadowSprite"));
+			Fresh.Play("wait 3");
+			// The bank's explosion is switched off by KillGO after its 2 s; exhaust and crash effects remove themselves.
+			Assert.False(GameObject.Find("Explosion"));
+			Fresh.Play("contact Player TurboPad\nwait 0.1");
+			Assert.True(GameObject.Find("Turbo(Clone)"));
+			Fresh.Play("wait 4");
+			Assert.False(GameObject.Find("Turbo(Clone)"));
+			Fresh.Play("hit Player Wall\nwait 0.1");
+			Assert.True(GameObject.Find("Pow(Clone)"));
+			Fresh.Play("wait 2");
+			Assert.False(GameObject.Find("Pow(Clone)"));
+			// The shadow shows while there is ground below the car.
+			Assert.True(GameObject.Find("ShadowSprite"));
+			Fresh.Play("call ButtonsCtrl ClickRetry\nwait 4\nground off\nwait 0.5");
+			Assert.False(GameObject.Find("ShadowSprite"));
+		});
+	}
 }
