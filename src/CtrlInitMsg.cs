@@ -31,8 +31,8 @@ public class CtrlInitMsg : MonoBehaviour
     void Start ()
     {
         // If the next level is already unlocked, the intro is handled as a retry and the dialogs
-        // are skipped. The < 23 guard keeps currentLevel + 1 from going past the last level.
-        if (GameVar.currentLevel < 23) {
+        // are skipped. The guard keeps currentLevel + 1 from going past the last level.
+        if (GameVar.currentLevel + 1 < GameVar.levels.Length) {
             if (GameVar.levels [GameVar.currentLevel + 1]) {
                 GameVar.isRetry = true;
             }
