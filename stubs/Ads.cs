@@ -1,6 +1,6 @@
 // Stand-ins for the ad SDKs (Unity Ads, Chartboost, AdMob), which can't be had here. No ad is fetched or
 // drawn: caching succeeds and raises the SDK's cached event, showing uses the ad up, and a rewarded video
-// that is shown completes. With noFill set by the host nothing loads.
+// that is shown completes. With noFill set by the host nothing loads or is ready.
 using System;
 using UnityEngine;
 

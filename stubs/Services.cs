@@ -51,5 +51,8 @@ public static class SPShareUtility {
 
 public static class Adjust {
 	public static readonly List<string> events = new List<string>();
-	public static void trackEvent(string token) { events.Add(token); }
+	public static void trackEvent(string token) {
+		events.Add(token);
+		Debug.Log("[adjust] " + token);
+	}
 }
