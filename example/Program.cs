@@ -46,13 +46,9 @@ public static class Host {
 		return failed;
 	}
 
-	static GameObject Find(string name) {
-		return GameObject.Find(name);
-	}
-
 	static bool Do(string[] w) {
-		GameObject a = w.Length > 1 ? Find(w[1]) : null;
-		GameObject b = w.Length > 2 ? Find(w[2]) : null;
+		GameObject a = w.Length > 1 ? GameObject.Find(w[1]) : null;
+		GameObject b = w.Length > 2 ? GameObject.Find(w[2]) : null;
 		switch (w[0] + "/" + w.Length) {
 		case "wait/2":
 			Engine.Run(float.Parse(w[1], CultureInfo.InvariantCulture));
@@ -100,7 +96,7 @@ public static class Host {
 
 	/// <summary>The active panels and texts of the UI, and the game's status.</summary>
 	public static string Screen() {
-		GameObject canvas = Find("Canvas");
+		GameObject canvas = GameObject.Find("Canvas");
 		string text = "== screen at " + Time.timeSinceLevelLoad.ToString("F2", CultureInfo.InvariantCulture) + " s: status '"
 			+ GameVar.gameStatus + "', time scale " + Time.timeScale.ToString("F2", CultureInfo.InvariantCulture) + "\n";
 		if (!canvas) return text;
