@@ -661,12 +661,11 @@ void OnTriggerEnter (Collider collider) {
 			}
 		}
 	}
-	if(collider.gameObject.tag=="Cop" && lives>0){
+	if(collider.gameObject.tag=="Cop" && lives==0){
 		if(Time.timeScale<1){
 			Time.timeScale=1;
 			GameVar.musicLoop.pitch=1;
 		}
-		lives=-1;
 		Instantiate(crash,new Vector3(transform.position.x,0,transform.position.z),Quaternion.identity);
 		Instantiate(pow,new Vector3(transform.position.x,2,transform.position.z),Quaternion.identity);
 		lives--;

@@ -217,9 +217,11 @@ public class PlayTests {
 	public void Job10_ACrashSlowsTimeThrowsTheDriverTakesAShotThenOffersTheVideo() {
 		Fresh.Run(() => {
 			Fresh.InPlay();
-			Fresh.Play("wait 4.5\nhit Player Cop1\nwait 0.1");
+			// The cop's trigger is a crash at the start value of lives, 0, which ends at -1.
+			Fresh.Play("wait 4.5\ncontact Player Cop1\nwait 0.1");
 			Assert.Equal(GameVar.LOSEGAME, GameVar.gameStatus);
-			Assert.Equal(GameVar.LOSE_CRASH, GameVar.loseReason);
+			Assert.Equal(GameVar.LOSE_COP, GameVar.loseReason);
+			Assert.Equal(-1, PlayerController.lives);
 			Assert.Equal(0.5f, Time.timeScale);
 			Assert.True(GameVar.musicLoop.pitch < 1);
 			GameObject driver = GameObject.Find("ProtaThrown(Clone)");
