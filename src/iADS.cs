@@ -175,7 +175,7 @@ public class iADS : MonoBehaviour {
 						}else {
 							Debug.Log ("UnityADS video failed");
 							GameVar.gameStatus = "adsmodeEND";
-							videoStatus = "completed";
+							videoStatus = "fail";
 						}
 					}
 				});

@@ -1,6 +1,7 @@
 // Stand-ins for the ad SDKs (Unity Ads, Chartboost, AdMob), which can't be had here. No ad is fetched or
-// drawn: caching succeeds and raises the SDK's cached event, showing uses the ad up, and a rewarded video
-// that is shown completes. With noFill set by the host nothing loads or is ready.
+// drawn: caching succeeds and raises the SDK's cached event, showing uses the ad up (Unity Ads, precaching,
+// has the next one ready), and a rewarded video that is shown completes unless skipped. With noFill set by
+// the host nothing loads or is ready.
 using System;
 using UnityEngine;
 
@@ -14,7 +15,8 @@ namespace UnityEngine.Advertisements {
 	}
 
 	public static class Advertisement {
-		public static bool noFill;
+		// noFill: nothing to show; skip: the player skips the video shown.
+		public static bool noFill, skip;
 		public static bool allowPrecache;
 		static bool cached;
 		public static bool isSupported { get { return true; } }
@@ -22,9 +24,9 @@ namespace UnityEngine.Advertisements {
 		public static bool isReady(string zone = null) { return cached && !noFill; }
 		public static void Show(string zone, ShowOptions options) {
 			bool ready = isReady(zone);
-			cached = false;
+			cached = allowPrecache;
 			Debug.Log("[unity ads] rewarded video " + (ready ? "shown" : "not available"));
-			options.resultCallback(ready ? ShowResult.Finished : ShowResult.Failed);
+			options.resultCallback(!ready ? ShowResult.Failed : skip ? ShowResult.Skipped : ShowResult.Finished);
 		}
 	}
 }

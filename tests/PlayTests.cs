@@ -252,6 +252,12 @@ public class PlayTests {
 			Fresh.Play("call ButtonsCtrl ClickRetry\nwait 3.2\n" + crash);
 			Assert.Contains("Showing Charboost", Fresh.Output("call ButtonsCtrl WatchVideo\nwait 0.1"));
 			Assert.Equal("", GameVar.gameStatus);
+			// A skipped video revives nothing: the Busted screen.
+			Fresh.Play("call ButtonsCtrl ClickRetry\nwait 3.2\n" + crash);
+			UnityEngine.Advertisements.Advertisement.skip = true;
+			Assert.Contains("Showing UnityAds", Fresh.Output("call ButtonsCtrl WatchVideo\nwait 0.1"));
+			Assert.True(GameObject.Find("Busted"));
+			Assert.NotEqual("", GameVar.gameStatus);
 			// A video that can't be shown after all leads to the Busted screen.
 			Fresh.Play("call ButtonsCtrl ClickRetry\nwait 3.2\n" + crash + "nofill on");
 			Assert.Contains("not showed", Fresh.Output("call ButtonsCtrl WatchVideo\nwait 0.1"));
