@@ -371,27 +371,38 @@ public class GameVar : MonoBehaviour {
 				BinaryFormatter bf = new BinaryFormatter();
 				bf.Binder = new PlayerDataBinder();
 				FileStream file = File.Open(Application.persistentDataPath + "/minichase.dat", FileMode.Open);
-				PlayerData data = (PlayerData)bf.Deserialize(file);
-				file.Close();
+				try
+				{
+					PlayerData data = (PlayerData)bf.Deserialize(file);
 				
-				// Global for all projects
-				// Not touchable in here
-				r_minutes = data.r_min;
-				r_secs = data.r_secs;
-				r_mili = data.r_mili;
-				r_minutes_int = data.r_min_int;
-				r_secs_int = data.r_secs_int;
-				r_mili_int = data.r_mili_int;
-				replayCont = data.replayCont;
-				SndActive = data.SndActive;
-				MusicActive = data.MusicActive;
-				NO_ADS = data.NO_ADS; // Remove ADS Inapp
-				firstTimeCleanExec = data.firstTimeCleanExec;
-				recordingEnabled = data.recordingEnabled;
+					// Global for all projects
+					// Not touchable in here
+					r_minutes = data.r_min;
+					r_secs = data.r_secs;
+					r_mili = data.r_mili;
+					r_minutes_int = data.r_min_int;
+					r_secs_int = data.r_secs_int;
+					r_mili_int = data.r_mili_int;
+					replayCont = data.replayCont;
+					SndActive = data.SndActive;
+					MusicActive = data.MusicActive;
+					NO_ADS = data.NO_ADS; // Remove ADS Inapp
+					firstTimeCleanExec = data.firstTimeCleanExec;
+					recordingEnabled = data.recordingEnabled;
 
-				//Achievements
-				for(int i = 0; i < achievements.Length; i++){
-					achievements[i] = data.achievements[i];
+					//Achievements
+					for(int i = 0; i < achievements.Length; i++){
+						achievements[i] = data.achievements[i];
+					}
+				}
+				catch (SerializationException e)
+				{
+					// A corrupt save, or one holding another type, is refused and the defaults stay.
+					Debug.LogException(e);
+				}
+				finally
+				{
+					file.Close();
 				}
 			}
 		}

@@ -35,6 +35,10 @@ public class ServiceTests {
 			Assert.IsAssignableFrom<System.Runtime.Serialization.SerializationException>(Assert.Single(Engine.errors));
 			Assert.True(GameVar.SndActive);
 			Assert.True(GameObject.Find("MainMenu"));
+			Assert.True(Screen.autorotateToLandscapeLeft);
+			// The refused file is closed, so Play's save replaces it.
+			Engine.errors.Clear();
+			Fresh.Play("call ButtonsCtrl ClickPlay");
 		}, folder);
 	}
 
