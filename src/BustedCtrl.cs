@@ -93,6 +93,8 @@ public class BustedCtrl : MonoBehaviour
             iADS.bannerCont = 0;
             showAd = true;
         }
+        // A banner ready now goes by the count alone.
+        lateBanner = iADS.bannerReady;
         HUDGame.SetActive(false);
         // This runs before the record is updated below, so the record text shows the old record
         // until Update calls TextTime again.

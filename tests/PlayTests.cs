@@ -300,6 +300,13 @@ public class PlayTests {
 			Assert.False(GameObject.Find("BustedContainer"));
 			Fresh.Play("call ButtonsCtrl ClickAlert");
 			Assert.True(GameObject.Find("BustedContainer"));
+			// An interstitial ready when the count falls short is not shown.
+			iADS.nextAdShow = 2;
+			Fresh.Play("call ButtonsCtrl ClickRetry\nwait 0.1");
+			iADS.nextAdShow = 4;
+			Fresh.Play("wait 4.1\nhit Player Wall\nwait 5");
+			Assert.True(GameObject.Find("Busted"));
+			Assert.Equal(1, ChartboostSDK.Chartboost.interstitialsShown);
 		});
 	}
 
