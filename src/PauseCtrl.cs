@@ -26,7 +26,7 @@ public class PauseCtrl : MonoBehaviour {
 		GameVar.isPaused=false;
 		GameVar.isRetry=true;
 		// Flags are set before the reload so the reloaded scene sees a fresh, unpaused run.
-		Application.LoadLevel("minicity");
+		Application.LoadLevel(Application.loadedLevelName);
 	}
 
 	/// <summary>

@@ -361,6 +361,11 @@ public class PlayTests {
 			Assert.False(GameObject.Find("PauseCtrl"));
 			Assert.True(GameVar.isRetry);
 			Assert.Equal("Intro", GameVar.gameStatus);
+			// In a level, Retry restarts that level.
+			Engine.RegisterScene("level3", () => new GameObject("PauseCtrl").AddComponent<PauseCtrl>());
+			Engine.Load("level3");
+			Fresh.Play("call PauseCtrl ClickRetry\nwait 0.1");
+			Assert.Equal("level3", Application.loadedLevelName);
 		});
 	}
 }
