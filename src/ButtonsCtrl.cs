@@ -134,11 +134,11 @@ public class ButtonsCtrl : MonoBehaviour
     {
         GameVar.CheckSFXVol(clickSND);
         clickSND.Play();
-        // Opens the app link first, then the web page when no more than one second of level time
+        // Opens the app link first, then the web page when no more than one second of real time
         // has passed.
-        float t = Time.timeSinceLevelLoad;
+        float t = Time.realtimeSinceStartup;
         Application.OpenURL("fb://page/100000000000000");
-        if (Time.timeSinceLevelLoad - t <= 1f)
+        if (Time.realtimeSinceStartup - t <= 1f)
         {
             Application.OpenURL("https://facebook.com/PrilaraStudios");
         }
@@ -147,9 +147,9 @@ public class ButtonsCtrl : MonoBehaviour
     {
         GameVar.CheckSFXVol(clickSND);
         clickSND.Play();
-        float t = Time.timeSinceLevelLoad;
+        float t = Time.realtimeSinceStartup;
         Application.OpenURL("twitter:///user?screen_name=roshkastudios");
-        if(Time.timeSinceLevelLoad - t <= 1f)
+        if(Time.realtimeSinceStartup - t <= 1f)
         {
             Application.OpenURL("http://twitter.com/PrilaraStudios");
         }
