@@ -612,8 +612,7 @@ void OnTriggerEnter (Collider collider) {
 	if(collider.gameObject.tag=="Turbo"){
 		GameVar.CheckSFXVol(sfxTurbo,true);
 		sfxTurbo.Play();
-		turboTime=2;
-		turboSpeed=turboSpeedMax;
+				// A pad hit while the turbo still runs extends the combo; after it ran out, it starts over.
 				if(turboTime==0){
 					turboCombo=0;
 				}else{
@@ -631,6 +630,8 @@ void OnTriggerEnter (Collider collider) {
 						}
 					}
 				}		
+		turboTime=2;
+		turboSpeed=turboSpeedMax;
 	}
 	if(collider.gameObject.tag=="TurboJump"){
 		// Jump pads are ignored while already on a jump.

@@ -130,7 +130,7 @@ public class PlayTests {
 	public void Job6_PadsAndSurvivalUnlockAchievements() {
 		Fresh.Run(() => {
 			Fresh.InPlay();
-			Fresh.Play("wait 1.5\ncontact Player TurboPad\nwait 1\ncontact Player TurboPad\nwait 3.5");
+			Fresh.Play("wait 1.5\ncontact Player TurboPad\nwait 1\ncontact Player TurboPad\nwait 1\ncontact Player TurboPad\nwait 2.5");
 			Assert.True(GameObject.Find("Turbo(Clone)"));
 			Assert.True(Social.progress.ContainsKey(GameVar.listAchievements[5]));
 			Assert.True(Social.progress.ContainsKey(GameVar.listAchievements[0]));
