@@ -205,6 +205,7 @@ void Reset () {
 			playerObject3D.transform.localEulerAngles=aaa;	
 	
 	Debug.Log("reset");
+	sfxMotor.Play();
 	GameVar.PlayMusicInGame();
 }
 
