@@ -27,6 +27,7 @@ public class CopController : MonoBehaviour {
 	private float turboCreate = 0f;
 	private float turboCreateDelay = 0.1f;
 	private AudioSource sfxCop;
+	private AudioClip sfxCopClip;
 	private Vector3 moveDirection = Vector3.zero;
 	private CharacterController controller;
 	private float contTurnLeft = 0f;
@@ -54,6 +55,7 @@ public class CopController : MonoBehaviour {
 		ang = auxAng = transform.eulerAngles.y;
 		controller = GetComponent<CharacterController> ();
 		sfxCop = GetComponent<AudioSource> ();
+		sfxCopClip = sfxCop.clip;
 		initPosition = transform.position;
 		initAngle = transform.eulerAngles;
 		Reset ();
@@ -91,6 +93,8 @@ public class CopController : MonoBehaviour {
 		turboSpeedMax = Random.Range (1f, 4f);
 		turboTime = 0f;
 		protectTime = 0f;
+		// The cop sound comes back in place of the turbo clip.
+		sfxCop.clip = sfxCopClip;
 		// Re-arms the wake trigger and shows the driver again, since an explosion hid it.
 		activator.SetActive (true);
 		characterDrive.SetActive (true);
