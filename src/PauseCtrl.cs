@@ -46,8 +46,6 @@ public class PauseCtrl : MonoBehaviour {
 		GameVar.Reset();
 		GameVar.isPaused=false;
 		GameVar.isComingFromGame=true;
-		// Quitting advances currentLevel before returning to the menu.
-		GameVar.currentLevel++;
 		Application.LoadLevel("MenuMain");
 	}
 }

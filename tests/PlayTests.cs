@@ -355,7 +355,7 @@ public class PlayTests {
 			Assert.False(GameVar.isPaused);
 			Assert.False(screen.activeSelf);
 			Assert.Contains("'MenuMain' couldn't be loaded", Fresh.Output("call PauseCtrl ClickQuit\nwait 0.1"));
-			Assert.Equal(1, GameVar.currentLevel);
+			Assert.Equal(0, GameVar.currentLevel);
 			Assert.True(GameVar.isComingFromGame);
 			Fresh.Play("call PauseCtrl ClickRetry\nwait 0.1");
 			Assert.False(GameObject.Find("PauseCtrl"));
