@@ -258,9 +258,9 @@ public class CopController : MonoBehaviour {
 						turboSpeed = 0;
 					}
 				}
-				// Atan2(x, z) measures from +z clockwise like Unity's yaw. Dividing by the
-				// constant converts radians to degrees, giving -180..180, shifted below to 0..360.
-				angTarget = Mathf.Atan2 (x, z) / 0.017453292f;
+				// Atan2(x, z) measures from +z clockwise like Unity's yaw. Dividing by
+				// Deg2Rad converts radians to degrees, giving -180..180, shifted below to 0..360.
+				angTarget = Mathf.Atan2 (x, z) / Mathf.Deg2Rad;
 				angTarget = Mathf.Floor (angTarget);
 				float currAng = ang;
 				// Only a single wrap is applied, so this is valid only while ang stays within one

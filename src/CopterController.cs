@@ -112,9 +112,9 @@ public class CopterController : MonoBehaviour
 
                     
 					// Atan2(x, z) measures the heading from +Z toward +X, as Unity yaw does.
-					// Dividing by degrees-per-radian and flooring gives whole degrees in
+					// Dividing by Deg2Rad and flooring gives whole degrees in
 					// -180..180, which is shifted to 0..360 below.
-					newAng = Mathf.Floor(Mathf.Atan2(deltaX, deltaZ) / 0.0174532924f);
+					newAng = Mathf.Floor(Mathf.Atan2(deltaX, deltaZ) / Mathf.Deg2Rad);
 
 					//changing direction
 					float angAux = ang;
