@@ -117,7 +117,7 @@ public class BustedCtrl : MonoBehaviour
         }
 
         // Score in milliseconds: 1 min 5 s 30 gives 65 * 1000 + 30 * 10 = 65300.
-        long score = (long)((GameVar.minutes_int * 60 + GameVar.secs_int)*1000) + (long)(GameVar.mili_int*10);
+        long score = (GameVar.minutes_int * 60 + GameVar.secs_int)*1000 + GameVar.mili_int*10;
         GameVar.UpdateScore(score);       
         int rVal = Random.Range(0, 8);
         if (rVal == 0)

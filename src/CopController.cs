@@ -414,7 +414,7 @@ public class CopController : MonoBehaviour {
 			if (controller.isGrounded) {
 				transform.eulerAngles = new Vector3 (0f, ang, 0f);
 				// A small constant downward push keeps the controller grounded.
-				moveDirection.y = 0f - 0.5398992f;
+				moveDirection.y = -0.5398992f;
 			} else {
 				// In the air the car falls, loses 3% of its speed per frame and pitches over at
 				// 180 degrees per second.

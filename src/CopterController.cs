@@ -196,7 +196,7 @@ public class CopterController : MonoBehaviour
 
 						contTurnLeft = 0;
 
-						contTurnRight = contTurnRight + Time.deltaTime * 1.0f;
+						contTurnRight = contTurnRight + Time.deltaTime;
 						
 						steering += steeringAcel * Time.deltaTime;
 						// The model banks toward 15 degrees only after more than 0.5 s of
@@ -221,7 +221,7 @@ public class CopterController : MonoBehaviour
 
 						contTurnRight = 0;
 
-						contTurnLeft = contTurnLeft + Time.deltaTime * 1.0f;
+						contTurnLeft = contTurnLeft + Time.deltaTime;
 
 						if(contTurnLeft > 0.5f){
 							float rotZ = playerObject3D.transform.localEulerAngles.z;

@@ -36,7 +36,7 @@ public class CtrlEndGameChildScore : MonoBehaviour
         scoreSND = GetComponent<AudioSource>();
         // The increment equals the score per second, so the count-up lasts about one second
         // whatever the score.
-        incremento = GameVar.score/1.0f;
+        incremento = GameVar.score;
 		GameVar.CheckSFXVol(scoreSND, false);
         scoreSND.Play();
 

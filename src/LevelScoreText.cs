@@ -14,7 +14,7 @@ public class LevelScoreText : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
 		scoreSND = this.GetComponent<AudioSource>();
-		incremento = GameVar.scoreTotal / 1f;
+		incremento = GameVar.scoreTotal;
 	}
 	
 	// Update is called once per frame
@@ -25,11 +25,11 @@ public class LevelScoreText : MonoBehaviour {
 			if(incAnim != GameVar.scoreTotal){			
 				if(incAnim < GameVar.scoreTotal){
 					incAnim += incremento * Time.deltaTime;
-					animScore = (int)Mathf.FloorToInt(incAnim);
+					animScore = Mathf.FloorToInt(incAnim);
 				}else if(incAnim > GameVar.scoreTotal){
 					scoreSND.Stop();
-					incAnim = (float)GameVar.scoreTotal;
-					animScore = (int)Mathf.FloorToInt(incAnim);
+					incAnim = GameVar.scoreTotal;
+					animScore = Mathf.FloorToInt(incAnim);
 				}
 			}
 		}
