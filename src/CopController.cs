@@ -405,8 +405,6 @@ public class CopController : MonoBehaviour {
 
 			float x2 = Mathf.Sin (ang * Mathf.PI / 180) * speed;
 			float z2 = Mathf.Cos (ang * Mathf.PI / 180) * speed;
-			Vector3 v2 = new Vector3 (transform.position.x, 0, transform.position.z);
-			v2 += new Vector3 (x2, 0, z2);
 			moveDirection = new Vector3 (x2, moveDirection.y, z2);
 			steering -= steering * 0.1f;
 

@@ -358,11 +358,8 @@ void UpdateMiniEscape () {
 				contTurnLeft=0;
 				float angY = playerObject3D.transform.localEulerAngles.x;
 				playerObject3D.transform.localEulerAngles = new Vector3(angY,0,0);					
-				// The factors cancel to 0.92, so steering loses 8% per frame whatever the frame
-				// time; 9 becomes 8.28.
-				float frictionStep=0.92f/Time.deltaTime;
-				float deltaTimeNormalized = 0.92f/frictionStep;
-				steering = steering * (deltaTimeNormalized*frictionStep) ;
+				// Steering loses 8% per frame whatever the frame time; 9 becomes 8.28.
+				steering = steering * 0.92f;
 			}
 			
 			if(auxAng<ang){
@@ -424,8 +421,6 @@ void UpdateMiniEscape () {
 		// Heading 0 moves along +Z, 90 along +X.
 		float inX = Mathf.Sin(auxAng*Mathf.PI/180)*speed;
 		float inZ = Mathf.Cos(auxAng*Mathf.PI/180)*speed;
-		Vector3 vDistance = new Vector3(transform.position.x,0,transform.position.z);
-			vDistance+= new Vector3(inX,0,inZ);
 			
 			
 		moveDirection = new Vector3(inX, moveDirection.y, inZ);
