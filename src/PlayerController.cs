@@ -84,13 +84,13 @@ public GameObject playerPrefab;
 
 public Quaternion initRotation;
 
-bool ac_01;
-bool ac_02;
-bool ac_03;
-bool ac_04;
-bool ac_05;
-bool ac_06;
-bool ac_07;
+bool ac_testdrive;
+bool ac_15s;
+bool ac_30s;
+bool ac_60s;
+bool ac_unstoppable;
+bool ac_onfire;
+bool ac_flymode;
 
 Vector3 mPos;
 
@@ -135,9 +135,9 @@ void Start () {
 			moveDirection.y=4;
 			speed=speedMax/2;
 			
-			Vector3 aaa = playerObject3D.transform.localEulerAngles;
-			aaa.x=-45;
-			playerObject3D.transform.localEulerAngles=aaa;	
+			Vector3 modelAngles = playerObject3D.transform.localEulerAngles;
+			modelAngles.x=-45;
+			playerObject3D.transform.localEulerAngles=modelAngles;	
 }
 
 /// <summary>
@@ -200,9 +200,9 @@ void Reset () {
 			moveDirection.y=4;
 			speed=speedMax/2;	
 			
-			Vector3 aaa = playerObject3D.transform.localEulerAngles;
-			aaa.x=-45;
-			playerObject3D.transform.localEulerAngles=aaa;	
+			Vector3 modelAngles = playerObject3D.transform.localEulerAngles;
+			modelAngles.x=-45;
+			playerObject3D.transform.localEulerAngles=modelAngles;	
 	
 	Debug.Log("reset");
 	sfxMotor.Play();
@@ -269,29 +269,29 @@ void UpdateMiniEscape () {
 			
 			// ac_ flags limit each unlock to one call per component lifetime; Reset doesn't clear
 			// them. The first three need minutes_int 0, so they fire only in the first minute.
-			if(!GameVar.achievements[0] && GameVar.secs_int>=5 && GameVar.minutes_int==0 && !ac_01){
+			if(!GameVar.achievements[0] && GameVar.secs_int>=5 && GameVar.minutes_int==0 && !ac_testdrive){
 				GameVar.UnlockAchievement(GameVar.listAchievements[0]);
-				ac_01=true;
+				ac_testdrive=true;
 			}
 		
-			if(!GameVar.achievements[1] && GameVar.secs_int>=15 && GameVar.minutes_int==0 && !ac_02){
+			if(!GameVar.achievements[1] && GameVar.secs_int>=15 && GameVar.minutes_int==0 && !ac_15s){
 				GameVar.UnlockAchievement(GameVar.listAchievements[1]);
-				ac_02=true;
+				ac_15s=true;
 			}
 			
-			if(!GameVar.achievements[2] && GameVar.secs_int>=30 && GameVar.minutes_int==0 && !ac_03){
+			if(!GameVar.achievements[2] && GameVar.secs_int>=30 && GameVar.minutes_int==0 && !ac_30s){
 				GameVar.UnlockAchievement(GameVar.listAchievements[2]);
-				ac_03=true;
+				ac_30s=true;
 			}
 			
-			if(!GameVar.achievements[3] && GameVar.secs_int>=0 && GameVar.minutes_int==1 && !ac_04){
+			if(!GameVar.achievements[3] && GameVar.secs_int>=0 && GameVar.minutes_int==1 && !ac_60s){
 				GameVar.UnlockAchievement(GameVar.listAchievements[3]);
-				ac_04=true;
+				ac_60s=true;
 			}
 			
-			if(!GameVar.achievements[4] && GameVar.secs_int>=0 && GameVar.minutes_int==2 && !ac_05){
+			if(!GameVar.achievements[4] && GameVar.secs_int>=0 && GameVar.minutes_int==2 && !ac_unstoppable){
 				GameVar.UnlockAchievement(GameVar.listAchievements[4]);
-				ac_05=true;
+				ac_unstoppable=true;
 			}
 			
 			
@@ -324,9 +324,9 @@ void UpdateMiniEscape () {
 						GameVar.CheckSFXVol(sfxDerrape,true);
 						sfxDerrape.Play();
 					}
-					float angX = Mathf.LerpAngle(playerObject3D.transform.localEulerAngles.z, 15, Time.deltaTime*10);
-					float angY = playerObject3D.transform.localEulerAngles.x;
-					playerObject3D.transform.localEulerAngles = new Vector3(angY,0,angX);
+					float angZ = Mathf.LerpAngle(playerObject3D.transform.localEulerAngles.z, 15, Time.deltaTime*10);
+					float angX = playerObject3D.transform.localEulerAngles.x;
+					playerObject3D.transform.localEulerAngles = new Vector3(angX,0,angZ);
 				}			
 				if(steering > steeringMax){
 					steering=steeringMax;
@@ -344,9 +344,9 @@ void UpdateMiniEscape () {
 						GameVar.CheckSFXVol(sfxDerrape,true);
 						sfxDerrape.Play();
 					}
-					float angX = Mathf.LerpAngle(playerObject3D.transform.localEulerAngles.z, -15, Time.deltaTime*10);
-					float angY = playerObject3D.transform.localEulerAngles.x;
-					playerObject3D.transform.localEulerAngles = new Vector3(angY,0,angX);
+					float angZ = Mathf.LerpAngle(playerObject3D.transform.localEulerAngles.z, -15, Time.deltaTime*10);
+					float angX = playerObject3D.transform.localEulerAngles.x;
+					playerObject3D.transform.localEulerAngles = new Vector3(angX,0,angZ);
 				}				
 				steering-=steeringAcel*Time.deltaTime;
 				if(steering < -steeringMax ){
@@ -356,8 +356,8 @@ void UpdateMiniEscape () {
 				sfxDerrapeFlag=0;
 				contTurnRight=0;
 				contTurnLeft=0;
-				float angY = playerObject3D.transform.localEulerAngles.x;
-				playerObject3D.transform.localEulerAngles = new Vector3(angY,0,0);					
+				float angX = playerObject3D.transform.localEulerAngles.x;
+				playerObject3D.transform.localEulerAngles = new Vector3(angX,0,0);					
 				// Steering loses 8% per frame whatever the frame time; 9 becomes 8.28.
 				steering = steering * 0.92f;
 			}
@@ -439,9 +439,9 @@ void UpdateMiniEscape () {
 				auxFly=0.5f;
 				isJumping=false;
 				
-				Vector3 aaa = playerObject3D.transform.eulerAngles;
-				aaa.x=0;
-				playerObject3D.transform.eulerAngles=aaa;
+				Vector3 modelAngles = playerObject3D.transform.eulerAngles;
+				modelAngles.x=0;
+				playerObject3D.transform.eulerAngles=modelAngles;
 			}
 		}else{
 			moveDirection.y -= gravity * Time.deltaTime;
@@ -620,9 +620,9 @@ void OnTriggerEnter (Collider collider) {
 
 					}
 					if(turboCombo==2){
-						if(!GameVar.achievements[5] && !ac_06){
+						if(!GameVar.achievements[5] && !ac_onfire){
 							GameVar.UnlockAchievement(GameVar.listAchievements[5]);
-							ac_06=true;
+							ac_onfire=true;
 						}
 					}
 				}		
@@ -639,9 +639,9 @@ void OnTriggerEnter (Collider collider) {
 			isJumping=true;
 			moveDirection.y=jumpSpeed;
 			
-			Vector3 aaa = playerObject3D.transform.localEulerAngles;
-			aaa.x=-45;
-			playerObject3D.transform.localEulerAngles=aaa;
+			Vector3 modelAngles = playerObject3D.transform.localEulerAngles;
+			modelAngles.x=-45;
+			playerObject3D.transform.localEulerAngles=modelAngles;
 			
 			if(auxFly<=0){
 				flyCombo=0;
@@ -649,9 +649,9 @@ void OnTriggerEnter (Collider collider) {
 				flyCombo++;
 				
 				if(flyCombo==2){
-					if(!GameVar.achievements[6] && !ac_07){
+					if(!GameVar.achievements[6] && !ac_flymode){
 						GameVar.UnlockAchievement(GameVar.listAchievements[6]);
-						ac_07=true;
+						ac_flymode=true;
 					}
 				}				
 	
