@@ -104,20 +104,20 @@ public class CopController : MonoBehaviour {
 	/// <summary>
 	/// Static, so all cops share it and the achievement is unlocked at most once per run.
 	/// </summary>
-	static bool ac00 = false;
+	static bool ac_fearless = false;
 	void OnTriggerEnter (Collider collider) {
 		if ((collider.gameObject.GetInstanceID () != gameObject.GetInstanceID ())) {
 			// protectTime is checked only here, for trigger contacts between cops.
 			if (collider.gameObject.tag == "Cop" && protectTime <= 0) {
-				if (!GameVar.achievements [7] && !ac00) {
+				if (!GameVar.achievements [7] && !ac_fearless) {
 					GameVar.UnlockAchievement (GameVar.listAchievements [7]);
-					ac00 = true;
+					ac_fearless = true;
 				}
-				CopController c = collider.gameObject.GetComponent<CopController> ();
-				if (c) {
+				CopController otherCop = collider.gameObject.GetComponent<CopController> ();
+				if (otherCop) {
 					// Shields the other cop for 0.5 s so its own callback for this same contact
 					// does not also cost it a life.
-					c.protectTime = 0.5f;
+					otherCop.protectTime = 0.5f;
 					// Lives run 1 → 0 → -1. The first hit knocks the car back, the second explodes
 					// it, and at -1 neither branch runs, so later hits are ignored.
 					if (lives == 0) {
@@ -138,8 +138,8 @@ public class CopController : MonoBehaviour {
 						speed = -6f;
 					}
 				} else {
-					CarHuman player = collider.gameObject.GetComponent<CarHuman> ();
-					if (player) {
+					CarHuman car = collider.gameObject.GetComponent<CarHuman> ();
+					if (car) {
 						if (lives == 0) {
 							readyForAction = false;
 							Instantiate (crash, new Vector3 (transform.position.x, 0f, transform.position.z), Quaternion.identity);
@@ -167,9 +167,9 @@ public class CopController : MonoBehaviour {
 		if (hit.gameObject.tag != "Floor") {
 			if (hit.gameObject.GetInstanceID () != gameObject.GetInstanceID ()) {
 				if (hit.gameObject.tag == "Cop") {
-					if (!GameVar.achievements [7] && !ac00) {
+					if (!GameVar.achievements [7] && !ac_fearless) {
 						GameVar.UnlockAchievement (GameVar.listAchievements [7]);
-						ac00 = true;
+						ac_fearless = true;
 					}
 				}
 				if (lives == 0) {
