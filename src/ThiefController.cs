@@ -146,11 +146,11 @@ public class ThiefController : MonoBehaviour {
 						fuelTime = fuelTimeMax;
 					}
 				}
-				// x and z are swapped so that Atan2 measures heading from +Z toward +X, like Unity
-				// yaw. A node straight along +X gives 90, floored to whole degrees.
-				difx = Nodes [currentNode].transform.position.z - transform.position.z;
-				difz = Nodes [currentNode].transform.position.x - transform.position.x;
-				angle = Mathf.Floor (Mathf.Atan2	(difz, difx) / Mathf.Deg2Rad);
+				// Atan2(x, z) measures heading from +Z toward +X, like Unity yaw. A node straight
+				// along +X gives 90, floored to whole degrees.
+				difz = Nodes [currentNode].transform.position.z - transform.position.z;
+				difx = Nodes [currentNode].transform.position.x - transform.position.x;
+				angle = Mathf.Floor (Mathf.Atan2	(difx, difz) / Mathf.Deg2Rad);
 				
 				
 				
@@ -255,7 +255,7 @@ public class ThiefController : MonoBehaviour {
 
 				
 				// Speed rises by speedAccel per frame, not per second, and never while falling.
-				if (speed < speedMax & !isFalling) {
+				if (speed < speedMax && !isFalling) {
 					speed += speedAccel;
 					if (speed > speedMax) {
 						speed = speedMax;
@@ -299,7 +299,7 @@ public class ThiefController : MonoBehaviour {
 				}
 				
 				// With no turn, steering decays by 7% per frame.
-				if (!turnLeft & !turnRight) {
+				if (!turnLeft && !turnRight) {
 					contTurnRight = 0;
 					contTurnLeft = 0;
 					steering=steering*0.93f;
@@ -401,10 +401,10 @@ public class ThiefController : MonoBehaviour {
 			
 			// Motion follows auxAng: sin gives x and cos gives z. y is kept so that gravity
 			// accumulates.
-			float auxMD = Mathf.Sin(auxAng*Mathf.PI/180) * speed;
+			float x = Mathf.Sin(auxAng*Mathf.PI/180) * speed;
 			
-			float auxMD2 = Mathf.Cos(auxAng*Mathf.PI/180) * speed;
-			moveDirection = new Vector3(auxMD , moveDirection.y ,  auxMD2);
+			float z = Mathf.Cos(auxAng*Mathf.PI/180) * speed;
+			moveDirection = new Vector3(x , moveDirection.y ,  z);
 			
 			
 			
