@@ -8,8 +8,8 @@ public class CopterActivator : MonoBehaviour {
 	/// </summary>
 	void OnTriggerEnter (Collider collider) {
 		if (collider.gameObject.tag == "Player") {
-			CopterController p = Copter.GetComponent<CopterController> ();
-			p.ReadyForAction ();
+			CopterController copterController = Copter.GetComponent<CopterController> ();
+			copterController.ReadyForAction ();
 			gameObject.SetActive (false);
 		}
 	}

@@ -15,8 +15,8 @@ public class OilPickup : MonoBehaviour {
 		if(collider.gameObject.tag=="Oil"){
 			GameVar.CheckSFXVol(audio,false);
 			audio.PlayOneShot(SNDOil);
-			OilRotator orA = collider.gameObject.GetComponent<OilRotator>();
-			GameVar.levelFuel+=orA.oilIncrement;
+			OilRotator oilRotator = collider.gameObject.GetComponent<OilRotator>();
+			GameVar.levelFuel+=oilRotator.oilIncrement;
 			// Clamp to the current level's maximum so a pickup never overfills fuel.
 			if(GameVar.levelFuel > GameVar.levelFuelMax[GameVar.currentLevel]){
 				GameVar.levelFuel=GameVar.levelFuelMax[GameVar.currentLevel];
