@@ -31,7 +31,7 @@ public class LevelTests {
 	}
 
 	[Fact]
-	public void Job19_LevelMenuPlaysTheMovieThenAnswersItsButtonsAndLevels() {
+	public void LevelMenuPlaysTheMovieThenAnswersItsButtonsAndLevels() {
 		Fresh.Run(() => {
 			GameVarWithAnalytics();
 			Engine.RegisterScene("level0", () => { });
@@ -91,7 +91,7 @@ public class LevelTests {
 	}
 
 	[Fact]
-	public void Job19_LevelScoreTextCountsUpToTheTotalInAboutASecond() {
+	public void LevelScoreTextCountsUpToTheTotalInAboutASecond() {
 		Fresh.Run(() => {
 			GameVar.scoreTotal = 90;
 			GameVar.scoreTotalMax = 100;
@@ -150,7 +150,7 @@ public class LevelTests {
 	}
 
 	[Fact]
-	public void Job20_TheIntroTypesItsDialogsThenTheTutorialTheControlChoiceAndReadyGo() {
+	public void TheIntroTypesItsDialogsThenTheTutorialTheControlChoiceAndReadyGo() {
 		Fresh.Run(() => {
 			GameVarWithAnalytics();
 			CtrlInitMsg intro = Intro();
@@ -203,7 +203,7 @@ public class LevelTests {
 	}
 
 	[Fact]
-	public void Job20_ARetryOrANextLevelAlreadyOpenSkipsTheDialogs() {
+	public void ARetryOrANextLevelAlreadyOpenSkipsTheDialogs() {
 		Fresh.Run(() => {
 			GameVarWithAnalytics();
 			GameVar.isRetry = true;
@@ -217,7 +217,7 @@ public class LevelTests {
 	}
 
 	[Fact]
-	public void Job20_ControlsStartWithButtonsAndSwitch() {
+	public void ControlsStartWithButtonsAndSwitch() {
 		Fresh.Run(() => {
 			ControlsCtrl controls = Add<ControlsCtrl>("Controls");
 			controls.VirtualButtons = New("Buttons", null, false);
@@ -262,7 +262,7 @@ public class LevelTests {
 	}
 
 	[Fact]
-	public void Job21_TheThiefRunsItsLineDroppingCoinsAndFuelAndThePlayerPicksThemUp() {
+	public void TheThiefRunsItsLineDroppingCoinsAndFuelAndThePlayerPicksThemUp() {
 		Fresh.Run(() => {
 			ThiefController thief = Thief("Thief", false);
 			Fresh.Play("wait 1.4");
@@ -307,7 +307,7 @@ public class LevelTests {
 	}
 
 	[Fact]
-	public void Job21_InLoopModeTheThiefWaitsForGoAndOnlyItsNodeFlagCounts() {
+	public void InLoopModeTheThiefWaitsForGoAndOnlyItsNodeFlagCounts() {
 		Fresh.Run(() => {
 			ThiefController thief = Thief("Thief", true);
 			Fresh.Play("wait 2");
@@ -324,7 +324,7 @@ public class LevelTests {
 	}
 
 	[Fact]
-	public void Job21_TheStickFollowsTheTouchWithinItsReach() {
+	public void TheStickFollowsTheTouchWithinItsReach() {
 		Fresh.Run(() => {
 			VirtualMove stick = Add<VirtualMove>("Stick");
 			stick.image = Add<Image>("Knob");
@@ -373,7 +373,7 @@ public class LevelTests {
 	}
 
 	[Fact]
-	public void Job22_TheEndScreenShowsTheClearTheCoinAndCountsTheScore() {
+	public void TheEndScreenShowsTheClearTheCoinAndCountsTheScore() {
 		Fresh.Run(() => {
 			Engine.RegisterScene("level0", () => { });
 			EndScreen(2);
@@ -400,7 +400,7 @@ public class LevelTests {
 	}
 
 	[Fact]
-	public void Job22_BelowTheMaximumTheCoinIsSilverAndContinueGoesToTheMenu() {
+	public void BelowTheMaximumTheCoinIsSilverAndContinueGoesToTheMenu() {
 		Fresh.Run(() => {
 			GameVar.scoreLevel[0] = 50;
 			EndScreen(1);
@@ -416,7 +416,7 @@ public class LevelTests {
 	}
 
 	[Fact]
-	public void Job22_OutOfFuelHidesTheHudThenShowsTheFailure() {
+	public void OutOfFuelHidesTheHudThenShowsTheFailure() {
 		Fresh.Run(() => {
 			CtrlOutOfFuel fuel = Add<CtrlOutOfFuel>("OutOfFuel");
 			fuel.gameObject.AddComponent<Animator>();

@@ -27,7 +27,7 @@ public class PlayTests {
 	}
 
 	[Fact]
-	public void Job1_LaunchLoadsMinicityAndKeepsOneCopyOfWhatLivesAcrossLoads() {
+	public void LaunchLoadsMinicityAndKeepsOneCopyOfWhatLivesAcrossLoads() {
 		Fresh.Run(() => {
 			Host.Start();
 			Engine.Run(2.9f);
@@ -44,7 +44,7 @@ public class PlayTests {
 	}
 
 	[Fact]
-	public void Job3_MainMenuPlaysCountsAndSavesAndItsButtonsAnswer() {
+	public void MainMenuPlaysCountsAndSavesAndItsButtonsAnswer() {
 		Fresh.Run(() => {
 			Host.Start();
 			Engine.Run(3.2f);
@@ -70,7 +70,7 @@ public class PlayTests {
 	}
 
 	[Fact]
-	public void Job4_IntroRunsOnItsTimerAndTheCameraFollows() {
+	public void IntroRunsOnItsTimerAndTheCameraFollows() {
 		Fresh.Run(() => {
 			Host.Start();
 			Fresh.Play("wait 3.2\ncall ButtonsCtrl ClickPlay\nwait 0.9");
@@ -100,7 +100,7 @@ public class PlayTests {
 	}
 
 	[Fact]
-	public void Job5_DrivingLaunchesSteersJumpsAndFallsOff() {
+	public void DrivingLaunchesSteersJumpsAndFallsOff() {
 		Fresh.Run(() => {
 			Host.Start();
 			Fresh.Play("wait 3.2\ncall ButtonsCtrl ClickPlay\nwait 2.1");
@@ -127,7 +127,7 @@ public class PlayTests {
 	}
 
 	[Fact]
-	public void Job6_PadsAndSurvivalUnlockAchievements() {
+	public void PadsAndSurvivalUnlockAchievements() {
 		Fresh.Run(() => {
 			Fresh.InPlay();
 			Fresh.Play("wait 1.5\ncontact Player TurboPad\nwait 1\ncontact Player TurboPad\nwait 1\ncontact Player TurboPad\nwait 2.5");
@@ -142,7 +142,7 @@ public class PlayTests {
 	}
 
 	[Fact]
-	public void Job7_CopsWakeChaseAreKnockedBackThenExplodeAndRespawn() {
+	public void CopsWakeChaseAreKnockedBackThenExplodeAndRespawn() {
 		Fresh.Run(() => {
 			Fresh.InPlay();
 			Vector3 start = Position("Cop1");
@@ -171,7 +171,7 @@ public class PlayTests {
 	}
 
 	[Fact]
-	public void Job8_TrafficFollowsItsFlagsInOrderAndLoopsAndLeavesWhenItFallsOff() {
+	public void TrafficFollowsItsFlagsInOrderAndLoopsAndLeavesWhenItFallsOff() {
 		Fresh.Run(() => {
 			Fresh.InPlay();
 			CarHuman car = Fresh.Get<CarHuman>("Car1");
@@ -189,7 +189,7 @@ public class PlayTests {
 	}
 
 	[Fact]
-	public void Job9_CoptersComeInOnTimeClimbChaseShootAndFlyHome() {
+	public void CoptersComeInOnTimeClimbChaseShootAndFlyHome() {
 		Fresh.Run(() => {
 			Fresh.InPlay();
 			Fresh.Play("wait 6.5");
@@ -214,7 +214,7 @@ public class PlayTests {
 	}
 
 	[Fact]
-	public void Job10_ACrashSlowsTimeThrowsTheDriverTakesAShotThenOffersTheVideo() {
+	public void ACrashSlowsTimeThrowsTheDriverTakesAShotThenOffersTheVideo() {
 		Fresh.Run(() => {
 			Fresh.InPlay();
 			// The cop's trigger is a crash at the start value of lives, 0, which ends at -1.
@@ -239,7 +239,7 @@ public class PlayTests {
 	}
 
 	[Fact]
-	public void Job11_TheVideoRevivesWithUnityAdsThenChartboostAndWithoutAdsItIsBusted() {
+	public void TheVideoRevivesWithUnityAdsThenChartboostAndWithoutAdsItIsBusted() {
 		Fresh.Run(() => {
 			Fresh.InPlay();
 			string crash = "wait 4.5\nhit Player Wall\nwait 4\n";
@@ -267,7 +267,7 @@ public class PlayTests {
 	}
 
 	[Fact]
-	public void Job12_BustedShowsTimesKeepsTheRecordReportsAdsRecordsAndShares() {
+	public void BustedShowsTimesKeepsTheRecordReportsAdsRecordsAndShares() {
 		Fresh.Run(() => {
 			Fresh.InPlay();
 			GameVar.replayCont = 100;
@@ -311,7 +311,7 @@ public class PlayTests {
 	}
 
 	[Fact]
-	public void Job13_PauseStopsPlayAndContinueResumes() {
+	public void PauseStopsPlayAndContinueResumes() {
 		Fresh.Run(() => {
 			Host.Start();
 			Fresh.Play("wait 3.2\ncall ButtonsCtrl ClickPlay\nwait 0.5\ncall ButtonsCtrl ClickPause\nwait 0.1");
@@ -339,7 +339,7 @@ public class PlayTests {
 	}
 
 	[Fact]
-	public void Job13_PauseCtrlPausesContinuesSharesRetriesAndQuits() {
+	public void PauseCtrlPausesContinuesSharesRetriesAndQuits() {
 		Fresh.Run(() => {
 			Fresh.InPlay();
 			GameObject screen = new GameObject("PauseScreen");

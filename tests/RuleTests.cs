@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-/// <summary>The rules the play jobs rest on, each through the running game.</summary>
+/// <summary>The rules that play rests on, each through the running game.</summary>
 public class RuleTests {
 
 	static PlayerController Player() {

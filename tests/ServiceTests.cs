@@ -8,7 +8,7 @@ using Xunit;
 public class ServiceTests {
 
 	[Fact]
-	public void Job2_SettingsRecordAndAchievementsSurviveARestartThroughTheStart() {
+	public void SettingsRecordAndAchievementsSurviveARestartThroughTheStart() {
 		string folder = Directory.CreateTempSubdirectory("minichase").FullName;
 		Fresh.Run(() => {
 			Fresh.InPlay("call Sound ClickSound\ncall Sound ClickMusic\ncall ButtonsCtrl ClickRecord");
@@ -43,7 +43,7 @@ public class ServiceTests {
 	}
 
 	[Fact]
-	public void Job14_SoundAndMusicTogglesSetTheVolumes() {
+	public void SoundAndMusicTogglesSetTheVolumes() {
 		Fresh.Run(() => {
 			Host.Start();
 			Fresh.Play("wait 3.2\ncall Sound ClickMusic");
@@ -64,7 +64,7 @@ public class ServiceTests {
 	}
 
 	[Fact]
-	public void Job15_AdsCacheShowOnScheduleHideInPlayAndGoWithNoAds() {
+	public void AdsCacheShowOnScheduleHideInPlayAndGoWithNoAds() {
 		Fresh.Run(() => {
 			Host.Start();
 			Fresh.Play("wait 3.2");
@@ -96,7 +96,7 @@ public class ServiceTests {
 	}
 
 	[Fact]
-	public void Job16_PurchasesAnswerUnpaidAndOnlyATestPays() {
+	public void PurchasesAnswerUnpaidAndOnlyATestPays() {
 		string folder = Directory.CreateTempSubdirectory("minichase").FullName;
 		Fresh.Run(() => {
 			Host.Start();
@@ -127,7 +127,7 @@ public class ServiceTests {
 	}
 
 	[Fact]
-	public void Job17_TextsTakeThePlayersLanguage() {
+	public void TextsTakeThePlayersLanguage() {
 		string lang = Environment.GetEnvironmentVariable("LANG");
 		try {
 			Environment.SetEnvironmentVariable("LANG", "es_ES.UTF-8");
@@ -163,7 +163,7 @@ public class ServiceTests {
 	}
 
 	[Fact]
-	public void Job18_SmallPartsDoWhatTheySay() {
+	public void SmallPartsDoWhatTheySay() {
 		Fresh.Run(() => {
 			Fresh.InPlay();
 			Fresh.Play("wait 0.5");
