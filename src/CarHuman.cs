@@ -57,7 +57,7 @@ public class CarHuman : MonoBehaviour {
 			
 			// Atan2(x, z) gives the heading in radians with 0 along +Z; dividing by the
 			// degree-to-radian factor gives degrees, e.g. target straight along +X gives 90.
-			anguloAlvo = Mathf.Floor((Mathf.Atan2(distanciaX, distancia)/Mathf.Deg2Rad));
+			anguloAlvo = Mathf.Floor(Mathf.Atan2(distanciaX, distancia)/Mathf.Deg2Rad);
 			
 			float newAngle = ang;
 			

@@ -106,7 +106,7 @@ public class CopController : MonoBehaviour {
 	/// </summary>
 	static bool ac_fearless = false;
 	void OnTriggerEnter (Collider collider) {
-		if ((collider.gameObject.GetInstanceID () != gameObject.GetInstanceID ())) {
+		if (collider.gameObject.GetInstanceID () != gameObject.GetInstanceID ()) {
 			// protectTime is checked only here, for trigger contacts between cops.
 			if (collider.gameObject.tag == "Cop" && protectTime <= 0) {
 				if (!GameVar.achievements [7] && !ac_fearless) {
